@@ -9,13 +9,11 @@ public class GameGUI : MonoBehaviour {
     public Text HPText;
     public Text WaveText;
 
-    /// <summary>
-    /// Only level and XP text are set; the bar is not touched here.
-    /// </summary>
     public void SetPlayerExperience(int PlayerLevel, float CurrentXP, float xpNeeded)
     {
         LevelText.text = "Level: " + PlayerLevel;
         ExpText.text = "XP: " + CurrentXP + "/" + xpNeeded;
+        expBar.localScale = new Vector3(CurrentXP / xpNeeded, expBar.localScale.y, expBar.localScale.z);
     }
 
     public void SetHPText(float PlayerHealth)

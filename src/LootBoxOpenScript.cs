@@ -415,8 +415,7 @@ public class LootBoxOpenScript : MonoBehaviour {
 		}
 
 		if (generatedType == "Minigun") {
-			// Equal rarity also replaces the minigun, so a same-rarity minigun never pays coins.
-			if (generatedRarity >= PlayerPrefs.GetInt ("CurrentMinigunRarity")) {
+			if (generatedRarity > PlayerPrefs.GetInt ("CurrentMinigunRarity")) {
 				Duplicate = false;
 				string MinigunSaveLoc = GetDeviceSaveLoc () + Path.DirectorySeparatorChar + "MinigunSaveData.json";
 

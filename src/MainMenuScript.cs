@@ -31,7 +31,7 @@ public class MainMenuScript : MonoBehaviour {
 
 		settingsData = new SettingsData ();
 		AudioSource music = GetComponent<AudioSource> ();
-		// ReadSettings replaces the fresh object. SettingsData.json must exist, and only musicMute
+		// ReadSettings replaces the fresh object when SettingsData.json exists, and only musicMute
 		// is read from it.
 		ReadSettings ();
 
@@ -95,6 +95,7 @@ public class MainMenuScript : MonoBehaviour {
 	}
 	public SettingsData ReadSettings(){
 		string defaultPistolSaveLoc = Application.persistentDataPath.ToString () + Path.DirectorySeparatorChar + "SettingsData.json";
+		if (!File.Exists (defaultPistolSaveLoc)) return settingsData;
 		string json = File.ReadAllText (defaultPistolSaveLoc);
 		return settingsData = JsonUtility.FromJson<SettingsData> (json);
 	}

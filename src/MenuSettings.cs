@@ -117,6 +117,7 @@ public class MenuSettings : MonoBehaviour {
 
 	public SettingsData ReadSettings(){
 		string defaultPistolSaveLoc = Application.persistentDataPath.ToString () + Path.DirectorySeparatorChar + "SettingsData.json";
+		if (!File.Exists (defaultPistolSaveLoc)) return settingsData;
 		string json = File.ReadAllText (defaultPistolSaveLoc);
 		return settingsData = JsonUtility.FromJson<SettingsData> (json);
 	}

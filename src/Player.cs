@@ -17,7 +17,7 @@ public class Player : Entity
         audioSource = GetComponent<AudioSource>();
         gui = GameObject.FindGameObjectWithTag("GUI").GetComponent<GameGUI>();
         PlayerPrefs.SetFloat("XP_Requirement", (XpReqCalc()));
-        gui.SetPlayerExperience(GetPlayerLevel(), GetLevelXP(), XpReqCalc());
+        gui.SetPlayerExperience(GetPlayerLevel(), GetLevelXP(), GetXpReq());
         // The per-run kill count starts from zero on each run.
         PlayerPrefs.DeleteKey("CurrentZombieKills");
         // Each level adds 5 health, capped at 200; at level 10 this adds 50.
@@ -84,7 +84,7 @@ public class Player : Entity
             PlayerPrefs.SetFloat("currentlevelExperience", tempxp2 -= GetXpReq());
             LevelUp();
         }
-        gui.SetPlayerExperience(GetPlayerLevel(), GetLevelXP(), XpReqCalc());
+        gui.SetPlayerExperience(GetPlayerLevel(), GetLevelXP(), GetXpReq());
 
     }
 

@@ -196,6 +196,7 @@ public class Spawner : MonoBehaviour
     void GenerateEnemy()
     {
         //Basic rules
+        waveEnemy2 = zombies[0];
         if (currentWaveNumber <= 5)
         {
             waveEnemy1 = zombies[0];
