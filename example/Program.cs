@@ -59,6 +59,8 @@ public static class Program
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
+    static string Number(float value) => value.ToString(CultureInfo.InvariantCulture);
+
     static string OneLine(string text) => text.Replace("\n", " | ");
 
     // Every text on screen that changed since the last command, as name: text.
@@ -80,9 +82,10 @@ public static class Program
         }
     }
 
-    // Every live active object: name, position and what it shows.
+    // The listener's volume, then every live active object: name, position and what it shows.
     static void Show()
     {
+        Console.WriteLine("listener volume " + Number(AudioListener.volume));
         foreach (var g in Object.FindObjectsOfType<GameObject>())
         {
             var parts = new List<string> { g.name, g.transform.position.ToString() };
@@ -93,6 +96,11 @@ public static class Program
             var renderer = g.GetComponent<Renderer>();
             var animator = g.GetComponent<Animator>();
             var entity = g.GetComponent<Entity>();
+            var audio = g.GetComponent<AudioSource>();
+            if (g.transform.localScale != Vector3.one)
+            {
+                parts.Add("scale " + g.transform.localScale);
+            }
             if (text)
             {
                 parts.Add("text \"" + OneLine(text.text) + "\" " + text.color);
@@ -120,6 +128,10 @@ public static class Program
             if (entity)
             {
                 parts.Add("health " + entity.Health);
+            }
+            if (audio)
+            {
+                parts.Add("volume " + Number(audio.volume) + (audio.played != null ? " played " + audio.played : ""));
             }
             Console.WriteLine(string.Join("  ", parts));
         }

@@ -95,7 +95,9 @@ public class MainMenuScript : MonoBehaviour {
 	}
 	public SettingsData ReadSettings(){
 		string defaultPistolSaveLoc = Application.persistentDataPath.ToString () + Path.DirectorySeparatorChar + "SettingsData.json";
-		if (!File.Exists (defaultPistolSaveLoc)) return settingsData;
+		if (!File.Exists (defaultPistolSaveLoc)) {
+			return settingsData;
+		}
 		string json = File.ReadAllText (defaultPistolSaveLoc);
 		return settingsData = JsonUtility.FromJson<SettingsData> (json);
 	}
