@@ -14,7 +14,7 @@ public class Entity : MonoBehaviour {
         Health -= dmg;
         
         // Anything at or below 0.1 counts as dead, absorbing float leftovers.
-        if (Health <= .1f)
+        if (Health <= .1f && !dead)
         {
             Die();
         }

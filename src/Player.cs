@@ -16,7 +16,11 @@ public class Player : Entity
     {
         audioSource = GetComponent<AudioSource>();
         gui = GameObject.FindGameObjectWithTag("GUI").GetComponent<GameGUI>();
-        PlayerPrefs.SetFloat("XP_Requirement", (XpReqCalc()));
+        // XpReqCalc builds on the stored requirement, so it is only worked out when none is stored.
+        if (GetXpReq() == 0)
+        {
+            PlayerPrefs.SetFloat("XP_Requirement", (XpReqCalc()));
+        }
         gui.SetPlayerExperience(GetPlayerLevel(), GetLevelXP(), GetXpReq());
         // The per-run kill count starts from zero on each run.
         PlayerPrefs.DeleteKey("CurrentZombieKills");

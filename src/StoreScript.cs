@@ -50,6 +50,8 @@ public class StoreScript : MonoBehaviour
         {
             print("********Normal boot*********");
         }
+        // The rarity strings are filled in before the saved gun is selected.
+        UpdateSlots();
         // Any stored ID outside 0 to 4 selects nothing and leaves the gun text at its "Pistol"
         // default without filling the stats text.
         int GunID = PlayerPrefs.GetInt("Equiped Gun ID");

@@ -150,8 +150,12 @@ public class GameJobs
         Tap("Gun.Shoot");
         Assert.Equal(2.6f, enemy.Health, 3);
         Game.Wait(0.2f);
+        // Two pellets hit it, as a shotgun's spawns do, and it drops nothing; it dies once.
+        gun.bulletSpawn = new[] { gun.bulletSpawn[0], gun.bulletSpawn[0] };
+        Seed(() => Roll(35) is > 13 and < 34);
         Tap("Gun.Shoot");
         Assert.False(enemy);
+        Assert.Equal(1, PlayerPrefs.GetInt("TotalZombieKills"));
     }
 
     [Fact]

@@ -154,6 +154,10 @@ public class Rules
         Assert.Equal(("Level: 2", 221f / 222), (gui.LevelText.text, gui.expBar.localScale.x));
         player.AddExperience(1);
         Assert.Equal(("Level: 3", "XP: 0/254", 0f), (gui.LevelText.text, gui.ExpText.text, gui.expBar.localScale.x));
+        // The next run needs the same.
+        Tap("PauseScript.GoToMainMenu");
+        Tap("MainMenuScript.GoToGame");
+        Assert.Equal("XP: 0/254", One<GameGUI>().ExpText.text);
     }
 
     [Fact]
