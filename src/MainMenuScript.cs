@@ -94,11 +94,11 @@ public class MainMenuScript : MonoBehaviour {
 		Application.Quit ();
 	}
 	public SettingsData ReadSettings(){
-		string defaultPistolSaveLoc = Application.persistentDataPath.ToString () + Path.DirectorySeparatorChar + "SettingsData.json";
-		if (!File.Exists (defaultPistolSaveLoc)) {
+		string settingsSaveLoc = Application.persistentDataPath.ToString () + Path.DirectorySeparatorChar + "SettingsData.json";
+		if (!File.Exists (settingsSaveLoc)) {
 			return settingsData;
 		}
-		string json = File.ReadAllText (defaultPistolSaveLoc);
+		string json = File.ReadAllText (settingsSaveLoc);
 		return settingsData = JsonUtility.FromJson<SettingsData> (json);
 	}
 

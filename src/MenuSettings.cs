@@ -109,18 +109,18 @@ public class MenuSettings : MonoBehaviour {
 	/// The whole settings object is written after every toggle.
 	/// </summary>
 	public void SaveSettings(){
-		string defaultPistolSaveLoc = Application.persistentDataPath.ToString () + Path.DirectorySeparatorChar + "SettingsData.json";
+		string settingsSaveLoc = Application.persistentDataPath.ToString () + Path.DirectorySeparatorChar + "SettingsData.json";
 
 		string json = JsonUtility.ToJson (settingsData, true);
-		File.WriteAllText (defaultPistolSaveLoc, json);
+		File.WriteAllText (settingsSaveLoc, json);
 	}
 
 	public SettingsData ReadSettings(){
-		string defaultPistolSaveLoc = Application.persistentDataPath.ToString () + Path.DirectorySeparatorChar + "SettingsData.json";
-		if (!File.Exists (defaultPistolSaveLoc)) {
+		string settingsSaveLoc = Application.persistentDataPath.ToString () + Path.DirectorySeparatorChar + "SettingsData.json";
+		if (!File.Exists (settingsSaveLoc)) {
 			return settingsData;
 		}
-		string json = File.ReadAllText (defaultPistolSaveLoc);
+		string json = File.ReadAllText (settingsSaveLoc);
 		return settingsData = JsonUtility.FromJson<SettingsData> (json);
 	}
 	public void CatNext()

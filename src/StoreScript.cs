@@ -560,9 +560,9 @@ public class StoreScript : MonoBehaviour
             print("Wave skip active");
             // Once a skip is bought, every wave skip button is disabled whatever the highscore, so
             // only one skip can be held while WaveSkipActive is 1.
-            for (int pika = 0; pika < WaveSkipButton.Length; pika++)
+            for (int i = 0; i < WaveSkipButton.Length; i++)
             {
-                WaveSkipButton[pika].interactable = false;
+                WaveSkipButton[i].interactable = false;
             }          
         }
     }
