@@ -164,7 +164,7 @@ public class Gun : MonoBehaviour {
 
 
 			Rigidbody newShell;
-			newShell = Instantiate (Shell, ShellEjectionPoint.position, Quaternion.identity) as Rigidbody; // this creates the shell object
+			newShell = Instantiate (Shell, ShellEjectionPoint.position, Quaternion.identity); // this creates the shell object
 			// After the loop BulletRenderNumber holds the last spawn index. One shell is ejected
 			// per trigger, kicked along that point's forward.
 			newShell.AddForce (ShellEjectionPoint.forward * Random.Range (75f, 125f) + bulletSpawn[BulletRenderNumber].forward * Random.Range (-10f, 10f)); // apply the force of the shell

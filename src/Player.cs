@@ -77,15 +77,13 @@ public class Player : Entity
 
     public void AddExperience(float exp)
     {
-        float tempxp = GetLevelXP();
-        PlayerPrefs.SetFloat("currentlevelExperience", tempxp += exp);
+        PlayerPrefs.SetFloat("currentlevelExperience", GetLevelXP() + exp);
 
         if (GetLevelXP() >= GetXpReq())
         {
-            float tempxp2 = GetLevelXP();
             // Only one requirement is subtracted here; LevelUp calls AddExperience(0), which
             // repeats the check until the remaining XP is below the new requirement.
-            PlayerPrefs.SetFloat("currentlevelExperience", tempxp2 -= GetXpReq());
+            PlayerPrefs.SetFloat("currentlevelExperience", GetLevelXP() - GetXpReq());
             LevelUp();
         }
         gui.SetPlayerExperience(GetPlayerLevel(), GetLevelXP(), GetXpReq());

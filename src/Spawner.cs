@@ -67,7 +67,7 @@ public class Spawner : MonoBehaviour
 
                 // Spawn enemy
                 GenerateEnemy();
-                Enemy spawnedEnemy = Instantiate(waveEnemy1, GenerateSpawn(), Quaternion.identity) as Enemy;
+                Enemy spawnedEnemy = Instantiate(waveEnemy1, GenerateSpawn(), Quaternion.identity);
                 spawnedEnemy.SetStats(currentWaveNumber);
                 spawnedEnemy.OnDeath += OnEnemyDeath;
 
@@ -82,7 +82,7 @@ public class Spawner : MonoBehaviour
                         // The extra enemy uses up one of the wave's spawns; the alive count stays
                         // as NextWave set it.
                         enemiesRemainingToSpawn--;
-                        Enemy spawnedEnemy2 = Instantiate(waveEnemy2, GenerateSpawn(), Quaternion.identity) as Enemy;
+                        Enemy spawnedEnemy2 = Instantiate(waveEnemy2, GenerateSpawn(), Quaternion.identity);
                         spawnedEnemy2.OnDeath += OnEnemyDeath;
                     }
                 }

@@ -191,8 +191,7 @@ public class StoreScript : MonoBehaviour
     }
     private int ReturnCoins()
     {
-        int coins = PlayerPrefs.GetInt("PlayerCoins");
-        return coins;
+        return PlayerPrefs.GetInt("PlayerCoins");
     }
     //Extract saved data from local storage:
     private void UpdateSlots()
@@ -384,8 +383,7 @@ public class StoreScript : MonoBehaviour
 
     private string GetDeviceSaveLoc()
     {
-        string loc = "" + Application.persistentDataPath;
-        return loc;
+        return Application.persistentDataPath;
     }
 
 
